@@ -22,7 +22,7 @@ public class OutfitShopTests : SceneTest
         Assert.Equal(new Color(1, 0.8f, 0), Get<Image>("Star_0").color);
         Assert.Equal(new Color(0.3f, 0.3f, 0.3f), Get<Image>("Star_1").color);
         Assert.Equal("none", TextOf("DamageText"));
-        Assert.Equal("stickman_Head", Get<OutfitCanvas>("OutfitCanvas").previewStickmanOutfit.limbsHolder.children[0].gameObject.GetComponent<Renderer>().material.name);
+        Assert.Contains("\n      Head material stickman_Head", Run("show"));
     }
 
     [Fact]

@@ -80,7 +80,7 @@ namespace UnityEngine
                 {
                     foreach (MonoBehaviour m in go.components.FindAll(c => c is MonoBehaviour))
                     {
-                        if (m && go.activeInHierarchy && (message == "Update" || !m.started))
+                        if (m && go.activeInHierarchy && m.started == (message == "Update"))
                         {
                             m.started = true;
                             Send(m, message);

@@ -32,6 +32,10 @@ namespace UnityEngine
             {
                 var clone = (Component)c.MemberwiseClone();
                 clone.gameObject = copy;
+                if (clone is MonoBehaviour behaviour)
+                {
+                    behaviour.awoken = behaviour.started = false;
+                }
                 copy.components.Add(clone);
             }
             foreach (Transform child in original.transform.children)

@@ -57,12 +57,12 @@ public class MainMenuCanvas : MonoBehaviour
         PlayerPrefs.SetInt("maxKillerLevelID", killerModeMenu.levelButtons.Length - 1);
         PlayerPrefs.Save();
 
-        //Set up progress
+        //Set up progress, keeping what is saved; the first level is unlocked by default
         for (int i = 0; i < 20; i++)
         {
-            PlayerPrefs.SetInt("killerLevelProgress_" + i, 2);
+            PlayerPrefs.SetInt("killerLevelProgress_" + i, PlayerPrefs.GetInt("killerLevelProgress_" + i, i == 0 ? 1 : 0));
         }
-        PlayerPrefs.SetInt("killerLevelProgress_20", 1);
+        PlayerPrefs.SetInt("killerLevelProgress_20", PlayerPrefs.GetInt("killerLevelProgress_20", 0));
     }
 
     public void SetVersion(string version)
@@ -171,8 +171,11 @@ public class MainMenuCanvas : MonoBehaviour
     public int RoundToPercistence(int value, int percistence)
     {
         int result = value;
-        result -= result % percistence;
-        result += percistence;
+        if (result % percistence != 0)
+        {
+            result -= result % percistence;
+            result += percistence;
+        }
         return result;
     }
 }

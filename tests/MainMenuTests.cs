@@ -9,15 +9,18 @@ public class MainMenuTests : SceneTest
     [Fact]
     public void StartUpWritesRewardsMaxLevelsAndKillerProgress()
     {
-        Start();
-        // First-pass rewards are 100 + 50 * i; repeat rewards are 20% rounded up past a multiple of 25.
+        Start("killerLevelProgress_3=1");
+        // First-pass rewards are 100 + 50 * i; repeat rewards are 20% rounded up to a multiple of 25.
         Assert.Equal(25, PlayerPrefs.GetInt("KillerLevelRewardNotFirst_0"));
         Assert.Equal(125, PlayerPrefs.GetInt("ParkourLevelRewardNotFirst_10"));
         Assert.Equal(0, PlayerPrefs.GetInt("KillerLevelRewardNotFirst_19"));
         Assert.Equal(19, PlayerPrefs.GetInt("maxParkourLevelID"));
         Assert.Equal(20, PlayerPrefs.GetInt("maxKillerLevelID"));
-        Assert.Equal(2, PlayerPrefs.GetInt("killerLevelProgress_19"));
-        Assert.Equal(1, PlayerPrefs.GetInt("killerLevelProgress_20"));
+        // Saved progress stays; a new player has only the first killer level unlocked.
+        Assert.Equal(1, PlayerPrefs.GetInt("killerLevelProgress_3"));
+        Assert.Equal(1, PlayerPrefs.GetInt("killerLevelProgress_0", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("killerLevelProgress_19", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("killerLevelProgress_20", -1));
     }
 
     [Fact]
@@ -65,7 +68,7 @@ public class MainMenuTests : SceneTest
     [Fact]
     public void LevelButtonsFollowTheSavedProgress()
     {
-        Start("parkourLevelProgress_0=2 parkourLevelProgress_1=2 parkourLevelProgress_2=1");
+        Start("parkourLevelProgress_0=2 parkourLevelProgress_1=2 parkourLevelProgress_2=1 killerLevelProgress_19=2 killerLevelProgress_20=1");
         Run("MainMenuCanvas OpenParkourModeMenu", "MainMenuCanvas OpenKillerModeMenu", "wait 1");
         Assert.Equal("Parkour Mode (2/20)", TextOf("InfoText"));
         Assert.True(Obj("ParkourButton_1").transform.children[2].gameObject.activeSelf);
@@ -86,7 +89,7 @@ public class MainMenuTests : SceneTest
     [InlineData(1, "KillerButton_20", "KillerLevel_20", "Killer_20")]
     public void LevelClickLoadsTheLevelBehindTheTutorial(int tutorialPassed, string button, string scene, string currentLevel)
     {
-        Start("tutorialPassed=" + tutorialPassed);
+        Start("tutorialPassed=" + tutorialPassed + " killerLevelProgress_20=1");
         Run("MainMenuCanvas OpenParkourModeMenu", "MainMenuCanvas OpenKillerModeMenu", "wait 1", button + " Click");
         Assert.Equal(scene, EngineHost.sceneName);
         Assert.Equal(currentLevel, PlayerPrefs.GetString("currentLevel"));

@@ -31,7 +31,7 @@ public class MainMenuWorldHandler : MonoBehaviour
         Vector3 spawnPosition = new Vector3(UnityEngine.Random.Range(minMaxXYSpawnArea.x, minMaxXYSpawnArea.y), UnityEngine.Random.Range(minMaxXYSpawnArea.z, minMaxXYSpawnArea.w), 0f) + enemySpawnOffset;
 
         //spawn an enemy and define enemy spawn location
-        Transform enemy = Instantiate(enemyPrefab, spawnPosition, Quaternion.identity);
+        Instantiate(enemyPrefab, spawnPosition, Quaternion.identity);
     }
 
     IEnumerator spawn()

@@ -104,7 +104,7 @@ public class PreviewGroup : MonoBehaviour
         lastTargetSkinNameText = text;
         float t = 0;
         float transitionSpeed = 5;
-        Vector4 targetColor = new Vector4(0, 0, 0, 0);
+        Color targetColor = new Color(0, 0, 0, 0);
         while (t <= 1)
         {
             t += Time.deltaTime * transitionSpeed;
